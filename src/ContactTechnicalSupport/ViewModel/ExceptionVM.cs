@@ -1,6 +1,7 @@
 using ContactTechnicalSupport.CommonHelp;
 using IXVEVO.SupportAssistant.Engine.Contact;
 using HP.SupportFramework.Common.AppProperties;
+using HP.SupportFramework.Common.ErrorHandler;
 using HP.SupportFramework.UI.Navigation;
 using System.Windows;
 using System.Windows.Input;

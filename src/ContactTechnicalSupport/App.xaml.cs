@@ -32,6 +32,14 @@ namespace ContactTechnicalSupport
             Properties["localize"] = localization;
 
             string optionType = e.Args.Length > 0 ? e.Args[0] : "";
+            if (optionType == ContactOptionType.SERVICE_CENTER_LOCATOR)
+            {
+                SCLMap locator = new SCLMap();
+                locator.DataContext = new SCLMapVM();
+                locator.Show();
+                return;
+            }
+
             ContactOption option = ContactOption.Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
                 "MellaDor", "HP Support Framework", "Contact", "ContactOptions.xml"), optionType);
 

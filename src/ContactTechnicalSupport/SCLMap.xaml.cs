@@ -1,4 +1,3 @@
-using IXVEVO.SupportAssistant.Service.FeedbackService;
 using ContactTechnicalSupport.ViewModel;
 using System.Collections.Generic;
 using System;
@@ -11,9 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using IXVEVO.SupportAssistant.Engine.Contact.Location;
-using ContactTechnicalSupport.Controls.Location;
 using IXVEVO.SupportAssistant.Service.ServiceCenters;
-using IXVEVO.SupportAssistant.Tool;
 
 namespace ContactTechnicalSupport
 {

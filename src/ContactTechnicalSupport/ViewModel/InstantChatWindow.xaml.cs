@@ -59,16 +59,16 @@ namespace ContactTechnicalSupport.ViewModel
                 // {6} is the case Id sent as externalCaseId.
                 string url = string.Format(baseurl +
                                            "?productName={0}&language={1}&description={2}&email={3}&name={4}&caseNumber={5}&externalCaseId={6}&serviceUrl={7}&channel={8}&companyId={9}",
-                                           Uri.EscapeUriString(Model.Product.GetProductFullName()),
-                                           Uri.EscapeUriString(language),
-                                           Uri.EscapeUriString(IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.ProblemDescription),
-                                           Uri.EscapeUriString(IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.Email),
-                                           Uri.EscapeUriString(IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.FirstName + " " + IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.LastName),
-                                           Uri.EscapeUriString(_mainWindow.CFCaseInfo.CaseNumber),
-                                           Uri.EscapeUriString(_mainWindow.CFCaseInfo.Id),
-                                           Uri.EscapeUriString(_mainWindow.ServiceInfo.GetServiceUrl(0)),
-                                           Uri.EscapeUriString(_mainWindow.ServiceInfo.GetChannelName(0)),
-                                           Uri.EscapeUriString(_mainWindow.ServiceInfo.GetCompanyID(0)));
+                                           Uri.EscapeDataString(Model.Product.GetProductFullName()),
+                                           Uri.EscapeDataString(language),
+                                           Uri.EscapeDataString(IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.ProblemDescription),
+                                           Uri.EscapeDataString(IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.Email),
+                                           Uri.EscapeDataString(IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.FirstName + " " + IXVEVO.SupportAssistant.Engine.Contact.RegistrationInfo.Instance.LastName),
+                                           Uri.EscapeDataString(_mainWindow.CFCaseInfo.CaseNumber),
+                                           Uri.EscapeDataString(_mainWindow.CFCaseInfo.Id),
+                                           Uri.EscapeDataString(_mainWindow.ServiceInfo.GetServiceUrl(0)),
+                                           Uri.EscapeDataString(_mainWindow.ServiceInfo.GetChannelName(0)),
+                                           Uri.EscapeDataString(_mainWindow.ServiceInfo.GetCompanyID(0)));
                 // Bidirectional UI languages add ltr=false to the query.
                 if (HP.SupportFramework.Common.AppProperties.SupportAssistantCommon.IsBidirectionalLanguage)
                 {

@@ -15,7 +15,6 @@ namespace ContactTechnicalSupport.ViewModel
         {
             name = center.name;
             street1 = center.street1;
-            city = center.city;
             zipCd = center.zipCd;
             phone = center.phone;
             email = center.email;
@@ -28,7 +27,6 @@ namespace ContactTechnicalSupport.ViewModel
 
         public string name { get; private set; }
         public string street1 { get; private set; }
-        public string city { get; private set; }
         public string zipCd { get; private set; }
         public string phone { get; private set; }
         public string email { get; private set; }

@@ -153,11 +153,11 @@ namespace ContactTechnicalSupport
         /// <param name="e"></param>
         private void close_in_left_corner_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // A double-click on the left corner shuts the application down without the
-            // confirmation that the close button shows.
+            // A double-click on the left corner exits without the confirmation that the close
+            // button shows.
             if (e.ClickCount == 2)
             {
-                System.Windows.Application.Current.Shutdown();
+                ExitApp(null);
             }
         }
 
@@ -275,12 +275,14 @@ namespace ContactTechnicalSupport
                 // and the viewer passes the signature check; otherwise nothing visible happens.
                 if (File.Exists(Path.Combine(fileFolderpath, fileName)) && Validation.VerifyHPSignature(mainAppFolderpath + @"Resources\HPSFViewer.exe"))
                 {
-                    Process p = new Process();
-                    p.StartInfo.FileName = mainAppFolderpath + @"Resources\HPSFViewer.exe";
-                    // The folder is quoted because it may contain spaces, for example:
-                    // LMI_Disc.html "C:\App\Resources\Content\en-US".
-                    p.StartInfo.Arguments = string.Format(@"{0} ""{1}""", fileName, fileFolderpath);
-                    p.Start();
+                    using (Process p = new Process())
+                    {
+                        p.StartInfo.FileName = mainAppFolderpath + @"Resources\HPSFViewer.exe";
+                        // The folder is quoted because it may contain spaces, for example:
+                        // LMI_Disc.html "C:\App\Resources\Content\en-US".
+                        p.StartInfo.Arguments = string.Format(@"{0} ""{1}""", fileName, fileFolderpath);
+                        p.Start();
+                    }
                 }
             }
             catch (Exception ex)
@@ -297,25 +299,31 @@ namespace ContactTechnicalSupport
             {
                 string subkey = @"Software\Microsoft\Internet Explorer\Main\FeatureControl";
                 // The key is opened writable because a value is set below, and FeatureControl is
-                // created if it does not exist yet.
+                // created if it does not exist yet. Both keys are closed when done.
                 RegistryKey HPSAkey = Registry.CurrentUser.OpenSubKey(subkey,true);
                 if (HPSAkey == null)
                 {
                     HPSAkey = Registry.CurrentUser.CreateSubKey(subkey);
                 }
 
-                RegistryKey key = HPSAkey.OpenSubKey("FEATURE_BROWSER_EMULATION",true);
-
-                if (key == null)
+                using (HPSAkey)
                 {
-                    key = HPSAkey.CreateSubKey("FEATURE_BROWSER_EMULATION");
-                }
+                    RegistryKey key = HPSAkey.OpenSubKey("FEATURE_BROWSER_EMULATION",true);
 
-                if (key != null)
-                {
-                    // The value name is the executable file name, so it only applies while the
-                    // process runs under that name.
-                    key.SetValue("ContactTechnicalSupport.exe", 11001, RegistryValueKind.DWord);  // Uses IE11, addition info: http://msdn.microsoft.com/en-us/library/ee330730.aspx#browser_emulation
+                    if (key == null)
+                    {
+                        key = HPSAkey.CreateSubKey("FEATURE_BROWSER_EMULATION");
+                    }
+
+                    using (key)
+                    {
+                        if (key != null)
+                        {
+                            // The value name is the executable file name, so it only applies while the
+                            // process runs under that name.
+                            key.SetValue("ContactTechnicalSupport.exe", 11001, RegistryValueKind.DWord);  // Uses IE11, addition info: http://msdn.microsoft.com/en-us/library/ee330730.aspx#browser_emulation
+                        }
+                    }
                 }
             }
             catch (Exception e1)
@@ -330,13 +338,14 @@ namespace ContactTechnicalSupport
             try
             {
                 string subkey = @"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION";
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(subkey, true);
-
-                if (key != null)
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(subkey, true))
                 {
-                    // DeleteValue throws when the value is absent; the catch below logs it and
-                    // closing continues.
-                    key.DeleteValue("ContactTechnicalSupport.exe");
+                    if (key != null)
+                    {
+                        // DeleteValue throws when the value is absent; the key is closed, the
+                        // catch below logs it and closing continues.
+                        key.DeleteValue("ContactTechnicalSupport.exe");
+                    }
                 }
             }
             catch (Exception e1)

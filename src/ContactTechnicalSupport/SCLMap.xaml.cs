@@ -87,12 +87,13 @@ namespace ContactTechnicalSupport
         }
 
         /// <summary>
-        /// Enter runs the same search as the button. It first hides the count and list so that
-        /// their visibility change triggers the map reload when the new results come in.
+        /// Enter runs the same search as the button, and only while the button is enabled. It
+        /// first hides the count and list so that their visibility change triggers the map reload
+        /// when the new results come in.
         /// </summary>
         void SCLMap_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (e.Key == Key.Return)
+            if (e.Key == Key.Return && Search.IsEnabled)
             {
                 SCLMapVM data = this.DataContext as SCLMapVM;
                 if (data != null)
@@ -110,17 +111,22 @@ namespace ContactTechnicalSupport
         /// </summary>
         public void StreamToFile(Stream stream, string fileName)
         {
-            // store file into a byte[]
+            // store file into a byte[]; Read may return fewer bytes than asked, so it is called
+            // until the array is full or the stream ends
             byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            int count = 0;
+            int read;
+            while (count < bytes.Length && (read = stream.Read(bytes, count, bytes.Length - count)) > 0)
+            {
+                count += read;
+            }
             stream.Seek(0, SeekOrigin.Begin);
             // create file with byte[]
-            FileStream fs = new FileStream(fileName, FileMode.Create);
-            BinaryWriter bw = new BinaryWriter(fs);
-
-            bw.Write(bytes);
-            bw.Close();
-            fs.Close();
+            using (FileStream fs = new FileStream(fileName, FileMode.Create))
+            using (BinaryWriter bw = new BinaryWriter(fs))
+            {
+                bw.Write(bytes, 0, count);
+            }
         }
 
         # region Event and Method
@@ -273,15 +279,22 @@ namespace ContactTechnicalSupport
                             {
                                 string temp_http = "http://" + currentItem.url;
                                 // The quotes around href are escaped as \" because the anchor tag
-                                // sits inside the quoted JavaScript popup string.
-                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.HtmlEncode(temp_http.Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' })) + "\\\" target=\\\"_blank\\\">" + HttpUtility.HtmlEncode(currentItem.url
-                                    .Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' })) + "</a>");
+                                // sits inside the quoted JavaScript popup string; the address is
+                                // HTML-encoded and then JavaScript-encoded like the other values.
+                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(temp_http.Trim(new Char[] { '\n', '\r', ' ' }))) + "\\\" target=\\\"_blank\\\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
+                                    .Trim(new Char[] { '\n', '\r', ' ' }))) + "</a>");
+                            }
+                            else if (currentItem.url.ToLowerInvariant().StartsWith("http://") || currentItem.url.ToLowerInvariant().StartsWith("https://"))
+                            {
+                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
+                                    .Trim(new Char[] { '\n', '\r', ' ' }))) + "\\\" target=\\\"_blank\\\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
+                                    .Trim(new Char[] { '\n', '\r', ' ' }))) + "</a>");
                             }
                             else
                             {
-                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.HtmlEncode(currentItem.url
-                                    .Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' })) + "\\\" target=\\\"_blank\\\">" + HttpUtility.HtmlEncode(currentItem.url
-                                    .Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' })) + "</a>");
+                                // Only web addresses are linked: any other scheme, such as
+                                // javascript:, is shown as text.
+                                popupContent.Append("<br>" + Website + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url.Trim(new Char[] { '\n', '\r', ' ' }))));
                             }
 
                         }

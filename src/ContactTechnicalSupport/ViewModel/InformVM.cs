@@ -546,9 +546,10 @@ namespace ContactTechnicalSupport.ViewModel
                 return false;
             }
 
-            // The pattern lists only lower-case letters, hence the ToLowerInvariant below.
-            // Validate throws ArgumentException on a mismatch, which becomes false.
-            RegexStringValidator emailValidator = new RegexStringValidator(@"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?");
+            // The pattern lists only lower-case letters, hence the ToLowerInvariant below. It is
+            // anchored, so the whole text must be one address. Validate throws ArgumentException
+            // on a mismatch, which becomes false.
+            RegexStringValidator emailValidator = new RegexStringValidator(@"^[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?$");
             try
             {
                 emailValidator.Validate(email.ToLowerInvariant());
@@ -573,24 +574,30 @@ namespace ContactTechnicalSupport.ViewModel
             // concatenation, so MainAppPath must end with a separator.
             if (File.Exists(termsFile) && Validation.VerifyHPSignature(executingpath + "Resources\\HPSFViewer.exe"))
             {
-                Process p = new Process();
-                p.StartInfo.FileName = executingpath + "Resources\\HPSFViewer.exe";
-                // The folder is quoted so a path with spaces stays one argument.
-                p.StartInfo.Arguments = String.Format("{0} \"{1}\"", displayPageName, termsPath);
-                p.Start();
+                using (Process p = new Process())
+                {
+                    p.StartInfo.FileName = executingpath + "Resources\\HPSFViewer.exe";
+                    // The folder is quoted so a path with spaces stays one argument.
+                    p.StartInfo.Arguments = String.Format("{0} \"{1}\"", displayPageName, termsPath);
+                    p.Start();
+                }
             }
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread. The timer is disposed there and the navigation is
-        /// marshalled to the UI thread.
+        /// Runs on a thread-pool thread. The timer is closed and the navigation made on the UI
+        /// thread, where Next closes it too, so a timer that Next has closed meanwhile navigates
+        /// nowhere.
         /// </summary>
         private void WorkingHoursCallback(object state)
         {
-            CloseWorkingHoursTimer();
             Application.Current.Dispatcher.Invoke(new Action(() => 
             {
-                _mainWindow.Next(ContactPageID.OUTSIDE_WORKING_HOURS);
+                if (_workingHoursTimer != null)
+                {
+                    CloseWorkingHoursTimer();
+                    _mainWindow.Next(ContactPageID.OUTSIDE_WORKING_HOURS);
+                }
             }));
         }
 

@@ -360,7 +360,7 @@ namespace ContactTechnicalSupport.ViewModel
         private void InitEditControls()
         {
             GetProfileResponse getProfileResponse = null;
-            string typedPhoneNumber;
+            string phoneNumberMask;
 
             try
             {
@@ -408,11 +408,11 @@ namespace ContactTechnicalSupport.ViewModel
                 _eMail = RegistrationInfo.Instance.Email;
             }
 
-            typedPhoneNumber = UIFeature.PhoneNumberMask;
+            phoneNumberMask = UIFeature.PhoneNumberMask;
 
             // With a mask, the stored phone is used only if it fits the mask; otherwise the field
             // starts empty.
-            if (string.IsNullOrEmpty(typedPhoneNumber))
+            if (string.IsNullOrEmpty(phoneNumberMask))
             {
                 _phoneNumber = RegistrationInfo.Instance.Phone;
             }
@@ -421,7 +421,7 @@ namespace ContactTechnicalSupport.ViewModel
                 // This MaskedTextBox only tests the stored number against the mask and is never
                 // shown.
                 MaskedTextBox edit = new MaskedTextBox();
-                edit.InputMask = typedPhoneNumber;
+                edit.InputMask = phoneNumberMask;
                 edit.Text = RegistrationInfo.Instance.Phone;
                 if (edit.IsTextValid())
                 {

@@ -360,7 +360,6 @@ namespace ContactTechnicalSupport
     {
         public static string getResourceTranslation(string strKey)
         {
-            string strTranslation = string.Empty;
             try
             {
                 XmlDocument xmlDoc = (XmlDocument)Application.Current.Properties["localize"];
@@ -379,7 +378,7 @@ namespace ContactTechnicalSupport
             catch
             {
             }
-            return strTranslation;
+            return string.Empty;
         }
     }
 }

@@ -200,8 +200,7 @@ namespace ContactTechnicalSupport
             int tempRadius = 0;
             if (!string.IsNullOrEmpty(txtRadius.Text.Trim()))
             {
-                bool checkRadius = int.TryParse(txtRadius.Text.Trim(), out tempRadius);
-                if (checkRadius)
+                if (int.TryParse(txtRadius.Text.Trim(), out tempRadius))
                 {
                     SCLMapVM data = this.DataContext as SCLMapVM;
                     if (data != null)
@@ -238,8 +237,6 @@ namespace ContactTechnicalSupport
                 {
                     currentItem.IsExpand = true;
                 }
-                string tempLat = currentItem.latitude.ToString();
-                string tempLng = currentItem.longitude.ToString();
                 if (data != null)
                 {
                     string stream_text = "";
@@ -255,8 +252,8 @@ namespace ContactTechnicalSupport
                         // Coordinates are formatted with the current culture, so a comma decimal
                         // such as "37,37028" becomes "37.37028" before it is placed into the
                         // script as a number.
-                        stream_text = stream_text.Replace("[latValue]", tempLat.Replace(",", ".").Replace(" ", "").Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' }));
-                        stream_text = stream_text.Replace("[lngValue]", tempLng.Replace(",", ".").Replace(" ", "").Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' }));
+                        stream_text = stream_text.Replace("[latValue]", currentItem.latitude.ToString().Replace(",", ".").Replace(" ", "").Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' }));
+                        stream_text = stream_text.Replace("[lngValue]", currentItem.longitude.ToString().Replace(",", ".").Replace(" ", "").Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' }));
                         stream_text = stream_text.Replace("[country]", CurrentLocation.CountryName.Replace("\"", "\\\"").Replace("'", "\\'").Trim(new Char[] { '\n', '\r', ' ' }));
 
                         StringBuilder popupContent = new StringBuilder();
@@ -277,11 +274,10 @@ namespace ContactTechnicalSupport
                         {
                             if (currentItem.url.ToLowerInvariant().StartsWith("www"))
                             {
-                                string temp_http = "http://" + currentItem.url;
                                 // The quotes around href are escaped as \" because the anchor tag
                                 // sits inside the quoted JavaScript popup string; the address is
                                 // HTML-encoded and then JavaScript-encoded like the other values.
-                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(temp_http.Trim(new Char[] { '\n', '\r', ' ' }))) + "\\\" target=\\\"_blank\\\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
+                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(("http://" + currentItem.url).Trim(new Char[] { '\n', '\r', ' ' }))) + "\\\" target=\\\"_blank\\\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
                                     .Trim(new Char[] { '\n', '\r', ' ' }))) + "</a>");
                             }
                             else if (currentItem.url.ToLowerInvariant().StartsWith("http://") || currentItem.url.ToLowerInvariant().StartsWith("https://"))

@@ -508,9 +508,8 @@ namespace ContactTechnicalSupport.ViewModel
             if (!EmailIsValid(_eMail))//This should not be happen.
             {
                 //email is not valid, do show a message
-                ExceptionInfo emailExp = new ExceptionInfo(new ErrorInfo(localize.getResourceTranslation("CON_Exception_Err3"),
+                _mainWindow.ExceptionDetail = new ExceptionInfo(new ErrorInfo(localize.getResourceTranslation("CON_Exception_Err3"),
                      ErrorCode.UNKNOWN, true), ContactPageID.NONE);
-                _mainWindow.ExceptionDetail = emailExp;
                 _mainWindow.Next(ContactPageID.EXCEPTION);
                 return;
             }

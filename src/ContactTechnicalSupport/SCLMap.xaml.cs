@@ -272,18 +272,14 @@ namespace ContactTechnicalSupport
                         }
                         if (!string.IsNullOrEmpty(currentItem.url))
                         {
-                            if (currentItem.url.ToLowerInvariant().StartsWith("www"))
+                            bool isWww = currentItem.url.ToLowerInvariant().StartsWith("www");
+                            if (isWww || currentItem.url.ToLowerInvariant().StartsWith("http://") || currentItem.url.ToLowerInvariant().StartsWith("https://"))
                             {
-                                // The quotes around href are escaped as \" because the anchor tag
-                                // sits inside the quoted JavaScript popup string; the address is
-                                // HTML-encoded and then JavaScript-encoded like the other values.
-                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(("http://" + currentItem.url).Trim(new Char[] { '\n', '\r', ' ' }))) + "\\\" target=\\\"_blank\\\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
-                                    .Trim(new Char[] { '\n', '\r', ' ' }))) + "</a>");
-                            }
-                            else if (currentItem.url.ToLowerInvariant().StartsWith("http://") || currentItem.url.ToLowerInvariant().StartsWith("https://"))
-                            {
-                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
-                                    .Trim(new Char[] { '\n', '\r', ' ' }))) + "\\\" target=\\\"_blank\\\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
+                                // A www address is linked with http:// before it. The quotes around
+                                // href are escaped as \" because the anchor tag sits inside the
+                                // quoted JavaScript popup string; the address is HTML-encoded and
+                                // then JavaScript-encoded like the other values.
+                                popupContent.Append("<br>" + Website + "<a href=\\\"" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode((isWww ? "http://" : "") + currentItem.url.Trim(new Char[] { '\n', '\r', ' ' }))) + "\\\" target=\\\"_blank\\\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(currentItem.url
                                     .Trim(new Char[] { '\n', '\r', ' ' }))) + "</a>");
                             }
                             else

@@ -40,8 +40,7 @@ namespace ContactTechnicalSupport
                 return;
             }
 
-            ContactOption option = ContactOption.Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                "MellaDor", "HP Support Framework", "Contact", "ContactOptions.xml"), optionType);
+            ContactOption option = ContactOption.Load(Path.Combine(RegistrationInfo.ContactFolder, "ContactOptions.xml"), optionType);
 
             if (option != null)
             {

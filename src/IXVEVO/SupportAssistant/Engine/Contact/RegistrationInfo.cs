@@ -10,6 +10,13 @@ namespace IXVEVO.SupportAssistant.Engine.Contact
     /// </summary>
     public class RegistrationInfo
     {
+        /// <summary>
+        /// The folder of the contact files: Registration.xml, and the ContactOptions.xml that the
+        /// host leaves there.
+        /// </summary>
+        public static readonly string ContactFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+            "MellaDor", "HP Support Framework", "Contact");
+
         private static RegistrationInfo _instance;
         private string _path;
 
@@ -32,8 +39,7 @@ namespace IXVEVO.SupportAssistant.Engine.Contact
             {
                 if (_instance == null)
                 {
-                    _instance = Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                        "MellaDor", "HP Support Framework", "Contact", "Registration.xml"));
+                    _instance = Load(Path.Combine(ContactFolder, "Registration.xml"));
                 }
                 return _instance;
             }
